@@ -1,0 +1,9 @@
+namespace SolmeLio
+{
+    public enum DeviceFormat
+    {
+        Bool = 0,
+        Uint16 = 1,
+        Float = 2
+    }
+}
