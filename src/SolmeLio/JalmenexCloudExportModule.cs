@@ -22,7 +22,7 @@ namespace SolmeLio
 		[ImportingConstructor]
 		public JalmenexCloudExportModule(
 			[Import("CloudExport")] ICommandProcessor logicContextCommandProcessor,
-			[Import] IEventAggregator c)
+			[Import] IEventAggregator eventAggregator)
 			: base((BaseCommandProcessor)null)
 		{
 			_logicContextCommandProcessor = logicContextCommandProcessor
