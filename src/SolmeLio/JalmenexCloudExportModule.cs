@@ -23,7 +23,7 @@ namespace SolmeLio
 		public JalmenexCloudExportModule(
 			[Import("CloudExport")] ICommandProcessor logicContextCommandProcessor,
 			[Import] IEventAggregator eventAggregator)
-			: base((BaseCommandProcessor)null)
+			: base(null)
 		{
 			_logicContextCommandProcessor = logicContextCommandProcessor
 			                                ?? throw new ArgumentNullException(nameof(logicContextCommandProcessor));
