@@ -32,20 +32,15 @@ namespace SolmeLio
 
 		protected override CommandResult HandleCommand(Command command)
 		{
-			CommandResult result;
 			switch (command)
 			{
 				case GetMenuItemCommand _:
-					result = HandleGetMenuItemCommand();
-					break;
+					return HandleGetMenuItemCommand();
 				case ExecuteCommand c:
-					result = HandleExecuteCommand(c);
-					break;
+					return HandleExecuteCommand(c);
 				default:
 					throw new UnhandledCommandException(command);
 			}
-
-			return result;
 		}
 
 		private static readonly IDictionary<string, string> VariableNameGroupName = new Dictionary<string, string>()

@@ -12,7 +12,7 @@ namespace SolmeLio
 	{
 		public Parameter Convert(NetworkVariableData variable, Guid categoryId)
 		{
-			var value = new Parameter
+			return new Parameter
 			{
 				Code = $"P{variable.Register}",
 				ReadFunction = 3,
@@ -40,7 +40,6 @@ namespace SolmeLio
 				InEvents = false,
 				Category = categoryId
 			};
-			return value;
 		}
 
 		private DeviceFormat ConvertFormat(VariableType type)
